@@ -21,10 +21,9 @@ namespace NationalInstruments.Utilities.TouchHelpFiles
 
             // Trim double quotes from the path
             // The batch build may append double quotes to the path
-            string arg = args[0];
             // Only quote characters at either end are removed; an empty result makes every path
             // relative to the working folder.
-            string buildFolder = arg.Trim('\"');
+            string buildFolder = args[0].Trim('\"');
 
             // Develop the path to each file, touch it, and write to the console
             string[] fileNames =
